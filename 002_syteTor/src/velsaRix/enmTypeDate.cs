@@ -1,0 +1,9 @@
+namespace syteTor.velsaRix
+{
+    public enum enmTypeDate
+    {
+        etd_Full, 
+        etd_OnlyDate,
+        etd_OnlyTime
+    }
+}
