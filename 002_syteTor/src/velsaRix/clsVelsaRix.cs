@@ -134,7 +134,7 @@ namespace syteTor.velsaRix
                 enmDWCTypeDB calculatedTypeOfConnection = enmDWCTypeDB.edwctdb_none;
 
                 // trying to determine, probably exchanging connection string for using from Access/Excel/Word etc.
-                if (!clsConnHelpfulFuncs.TryToRecognizeConnectionData(strConnectionData, strUserName, strPassword, typeDB, ForcedTimeout, out calculatedConnectionString, out calculatedTypeOfConnection))
+                if (!clsConnHelpfulFuncs.TryToRecognizeConnectionData(strConnectionData, strUserName, strPassword, typeDB, ForcedTimeout, ref calculatedConnectionString, ref calculatedTypeOfConnection))
                     return false;
 
                 // we will work with already calculated connection type and calculated connection string to open
