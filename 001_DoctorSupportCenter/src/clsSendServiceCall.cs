@@ -84,7 +84,7 @@ namespace DoctorSupportCenter
 
                 // Opens with an empty user and password as a Jet database. A false result shows a
                 // warning and skips the form.
-                bool bConnectionOk = conn.Init(m_strPathToMDB, "", "", syteTor.velsaRix.enmDWCTypeDB.edt_Jet);
+                bool bConnectionOk = conn.Init(m_strPathToMDB, "", "", syteTor.velsaRix.enmDWCTypeDB.edwctdb_Access);
 
                 if (!bConnectionOk)
                 {

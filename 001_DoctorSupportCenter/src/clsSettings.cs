@@ -150,7 +150,7 @@ namespace DoctorSupportCenter
 
                 // The last used folder is added too, so it can be shown and selected even when
                 // neither list has it, as long as its database file exists.
-                string strLastUsedDoctorPath = velsaRix.clsVelsaRix.ConvertToString(GetValue(enmValue.LastUsedDoctorPath));
+                string strLastUsedDoctorPath = syteTor.velsaRix.clsVelsaRix.ConvertToString(GetValue(enmValue.LastUsedDoctorPath));
                 AddItemToMemory(strLastUsedDoctorPath);
 
                 FillComboFromDictionary(cmb, strLastUsedDoctorPath);
