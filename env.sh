@@ -9,6 +9,8 @@ if [ -n "$missing" ]; then
 fi
 mkdir -p "$ROOT/build/sample"
 "$ROOT/stubs/accessodbc/build.sh" "$ROOT/build/odbc"
+"$ROOT/stubs/dao/build.sh" "$ROOT/build/dao"
 [ -f "$ROOT/build/sample/doctorwn.mdb" ] || sqlite3 "$ROOT/build/sample/doctorwn.mdb" < "$ROOT/stubs/doctorwn.sql"
 export ODBCSYSINI="$ROOT/build/odbc"
 export MONO_IOMAP=all
+export LD_LIBRARY_PATH="$ROOT/build/dao${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
