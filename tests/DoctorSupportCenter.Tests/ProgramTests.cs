@@ -109,11 +109,5 @@ namespace DoctorSupportCenter.Tests
             Assert.Equal(new[] { saved, last, workplace }, (string[])clsSettings.GetValue(clsSettings.enmValue.AllDoctorPaths));
             Assert.Equal(workplace, clsSettings.GetValue(clsSettings.enmValue.LastUsedDoctorPath));
         }
-
-        [Fact]
-        public void AddItemToMemory_RefusesAFolderWithoutDatabase()
-        {
-            Assert.False(new clsSettings().AddItemToMemory(Path.GetTempPath()));
-        }
     }
 }

@@ -59,7 +59,7 @@ namespace DoctorSupportCenter.Tests
 
         private static bool Run(string cmd, string args)
         {
-            Process p = Process.Start(new ProcessStartInfo(cmd, args) { UseShellExecute = false });
+            Process p = Process.Start(new ProcessStartInfo(cmd, args) { UseShellExecute = false, RedirectStandardOutput = true });
             p.WaitForExit();
             return p.ExitCode == 0;
         }
