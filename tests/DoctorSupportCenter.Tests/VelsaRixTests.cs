@@ -50,10 +50,10 @@ namespace DoctorSupportCenter.Tests
             {
                 Assert.True(conn.Open());
                 Assert.True(conn.BeginTransaction());
-                Assert.Equal(1, conn.Execute("DELETE FROM HAG_T_CLINIC WHERE CLINIC_NUM = 1"));
+                Assert.Equal(1, conn.Execute("INSERT INTO HAG_T_CLINIC (CLINIC_NUM, CLINIC_NAME, Tel1, CLINIC_STATUS) VALUES (20, 'x', '1', 0)"));
                 Assert.True(conn.RollbackTransaction());
                 Assert.False(conn.InTransaction());
-                Assert.Equal("1", clsVelsaRix.LookUP(conn, "HAG_T_CLINIC", "CLINIC_NUM = 1", "CLINIC_NUM"));
+                Assert.Equal("", clsVelsaRix.LookUP(conn, "HAG_T_CLINIC", "CLINIC_NUM = 20", "CLINIC_NUM"));
                 conn.Close();
             }
         }
