@@ -21,15 +21,12 @@ namespace DoctorSupportCenter
         /// </summary>
         private clsSettings m_Settings = new clsSettings();
         private string m_SelectedPath = "";
-        private bool m_Filling = false;
 
         public frmSettings()
         {
             InitializeComponent();
 
-            m_Filling = true;
             m_Settings.FillDoctorInstances(cmbDoctorPaths);
-            m_Filling = false;
             m_SelectedPath = IsChooseItemSelected() ? "" : cmbDoctorPaths.Text;
         }
 
@@ -42,7 +39,7 @@ namespace DoctorSupportCenter
         {
             try
             {
-                if (m_Filling || cmbDoctorPaths.SelectedIndex < 0)
+                if (cmbDoctorPaths.SelectedIndex < 0)
                 {
                     return;
                 }
@@ -68,13 +65,10 @@ namespace DoctorSupportCenter
                     }
                 }
 
-                m_Filling = true;
                 m_Settings.FillComboFromDictionary(cmbDoctorPaths, m_SelectedPath);
-                m_Filling = false;
             }
             catch (Exception ex)
             {
-                m_Filling = false;
                 syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, ex.Message);
             }
         }
