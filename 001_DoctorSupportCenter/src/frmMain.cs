@@ -569,7 +569,7 @@ namespace DoctorSupportCenter
 			this.tlpRow2.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25F));
 			this.tlpRow2.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25F));
 			this.tlpRow2.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25F));
-			this.tlpRow2.Controls.Add(this.lblChat, 0, 1);
+			this.tlpRow2.Controls.Add(this.lblChat, 1, 1);
 			this.tlpRow2.Controls.Add(this.lblServiceCall, 0, 1);
 			this.tlpRow2.Controls.Add(this.picChat, 1, 0);
 			this.tlpRow2.Controls.Add(this.picServiceCall, 0, 0);

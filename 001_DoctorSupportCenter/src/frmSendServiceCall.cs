@@ -1,8 +1,8 @@
 /*
  * The form of a new service call: clinic, contact name, phone and description. Send checks the
  * fields, posts the call to the support centre (SupportCenterUrl) with the client ID and the text
- * "contact,clinic name,phone,description", saves the clinic as the last used one and shows the
- * number in queue that came back.
+ * "contact,clinic name,phone,description" (the description on one line, as the calls list reads
+ * one call a line), saves the clinic as the last used one and shows the number in queue that came back.
  */
 using System;
 using System.Collections.Generic;
@@ -89,7 +89,7 @@ namespace DoctorSupportCenter
 
             try
             {
-                string desc = string.Join(",", txtContact.Text.Trim(), clinic == null ? "" : clinic.Name, txtPhone.Text.Trim(), txtDesc.Text.Trim());
+                string desc = string.Join(",", txtContact.Text.Trim(), clinic == null ? "" : clinic.Name, txtPhone.Text.Trim(), txtDesc.Text.Trim().Replace("\r\n", " ").Replace('\n', ' '));
                 using (WebClient wc = new WebClient())
                 {
                     byte[] answer = wc.UploadValues(ConfigurationManager.AppSettings["SupportCenterUrl"], new NameValueCollection { { "ClientID", m_ClientID }, { "Desc", desc } });

@@ -58,7 +58,7 @@ namespace DoctorSupportCenter.Tests
         }
 
         [Fact]
-        public void Hover_TurnsTheTileLabelBlueThenWhite()
+        public void Hover_TurnsTheTileLabelBlueThenWhite_AndEachLabelStandsUnderItsPicture()
         {
             clsSettings.SetValue(clsSettings.enmValue.LastUsedDoctorPath, Sample.NewFolder());
             using (var f = new frmMain())
@@ -69,6 +69,12 @@ namespace DoctorSupportCenter.Tests
                 Assert.Equal(System.Drawing.Color.Blue, lbl.ForeColor);
                 typeof(frmMain).GetMethod("MouseLeaveOnItem", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { pic, EventArgs.Empty });
                 Assert.Equal(System.Drawing.Color.White, lbl.ForeColor);
+                foreach (string row in new[] { "tlpRow1", "tlpRow2" })
+                {
+                    var tlp = (TableLayoutPanel)f.Controls.Find(row, true)[0];
+                    foreach (Control tile in tlp.Controls.OfType<PictureBox>())
+                        Assert.Equal(tlp.GetPositionFromControl(tile).Column, tlp.GetPositionFromControl(f.Controls.Find("lbl" + tile.Name.Substring(3), true)[0]).Column);
+                }
             }
         }
 

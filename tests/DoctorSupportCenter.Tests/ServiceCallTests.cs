@@ -59,12 +59,12 @@ namespace DoctorSupportCenter.Tests
         {
             string contact = "Dana " + Guid.NewGuid().ToString("N");
             string msg = "";
-            Assert.True(NewCall(contact, "printer, scanner", 1).SendCall(ref msg), msg);
+            Assert.True(NewCall(contact, "printer, scanner\r\nsince morning", 1).SendCall(ref msg), msg);
             Assert.True(int.Parse(msg) > 0);
 
             clsClientCall call = LoadCalls().Single(c => c.ContactName == contact);
             Assert.Equal("מרפאת הגפן", call.ClinicName);
-            Assert.Equal("printer, scanner", call.Desc);
+            Assert.Equal("printer, scanner since morning", call.Desc);
             Assert.Equal(msg, call.NumberInQueue);
 
             var next = new frmSendServiceCall();
