@@ -2,7 +2,8 @@
  * STAND-IN for the Microsoft Access ODBC driver (not a real Access engine).
  * The .mdb files here are SQLite databases. This shim is registered as
  * "Microsoft Access Driver (*.mdb)"; it is linked against Debian's SQLite ODBC driver, so every
- * ODBC call goes there, and it only rewrites Dbq=<path> into Database=<path> with '/' separators.
+ * ODBC call goes there, and it only rewrites Dbq=<path> into Database=<path> with '/' separators
+ * and adds NoCreat=1, so that a missing .mdb fails to open as with Access instead of being created.
  */
 #include <dlfcn.h>
 #include <string.h>
@@ -32,5 +33,6 @@ SQLRETURN SQL_API SQLDriverConnect(SQLHDBC hdbc, SQLHWND hwnd, SQLCHAR *in, SQLS
             break;
         }
     }
+    strcat(conn, ";NoCreat=1");
     return real(hdbc, hwnd, (SQLCHAR *)conn, SQL_NTS, out, outMax, outLen, completion);
 }

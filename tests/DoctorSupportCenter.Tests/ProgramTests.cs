@@ -36,7 +36,10 @@ namespace DoctorSupportCenter.Tests
             string folder = Sample.NewFolder();
             var conn = new syteTor.velsaRix.clsVelsaRix();
             conn.Init(folder + @"\doctorwn.mdb", "", "", syteTor.velsaRix.enmDWCTypeDB.edwctdb_Access);
-            Assert.Equal(1, conn.Execute("UPDATE HAG_T_LICENSE SET LIC_VALUE = '2027123' WHERE LIC_TYPE = 3"));
+            var prm = new syteTor.velsaRix.clsDWParameters();
+            prm.Add("@value", "2027123");
+            prm.Add("@type", 3, false, false, System.Data.DbType.Int32);
+            Assert.Equal(1, conn.Execute("UPDATE HAG_T_LICENSE SET LIC_VALUE = ? WHERE LIC_TYPE = ?", prm));
             clsSettings.SetValue(clsSettings.enmValue.LastUsedDoctorPath, folder);
             using (var f = new frmMain())
             {
@@ -96,8 +99,7 @@ namespace DoctorSupportCenter.Tests
         public void FillDoctorInstances_KeepsEachFolderWithDatabaseOnce_AndSaveGivesThemBack()
         {
             string saved = Sample.NewFolder(), workplace = Sample.NewFolder(), last = Sample.NewFolder();
-            string empty = Path.Combine(Path.GetTempPath(), "dsc-empty-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(empty);
+            string empty = Sample.NewEmptyFolder();
             clsSettings.SetValue(clsSettings.enmValue.AllDoctorPaths, new[] { saved, saved + @"\\", empty, last });
             Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Doctor Michshuv Refui\DoctorWn", "NumInstanses", 2);
             Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Doctor Michshuv Refui\DoctorWn\WorkPlaces\0000", "Folder", workplace + @"\");

@@ -25,7 +25,7 @@ namespace DoctorSupportCenter.Tests
         [Fact]
         public void RepairAndCompactDB_MissingFileIsReportedAsOpen()
         {
-            string mdb = Path.Combine(Path.GetTempPath(), "dsc-none-" + Guid.NewGuid().ToString("N"), "doctorwn.mdb");
+            string mdb = Path.Combine(Sample.NewEmptyFolder(), "none", "doctorwn.mdb");
             string msg = "";
             Assert.False(new clsAccessDBTools(mdb).RepairAndCompactDB(ref msg));
             Assert.Equal("File is open :" + mdb, msg);
@@ -37,7 +37,10 @@ namespace DoctorSupportCenter.Tests
             string front = Sample.NewMdb(), back = Sample.NewMdb();
             var backConn = new clsVelsaRix();
             backConn.Init(back, "", "", enmDWCTypeDB.edwctdb_Access);
-            Assert.Equal(1, backConn.Execute("UPDATE HAG_T_CLINIC SET CLINIC_NAME = 'linked' WHERE CLINIC_NUM = 1"));
+            var name = new clsDWParameters();
+            name.Add("@name", "linked");
+            name.Add("@num", 1, false, false, DbType.Int32);
+            Assert.Equal(1, backConn.Execute("UPDATE HAG_T_CLINIC SET CLINIC_NAME = ? WHERE CLINIC_NUM = ?", name));
 
             var frontConn = new clsVelsaRix();
             frontConn.Init(front, "", "", enmDWCTypeDB.edwctdb_Access);

@@ -3,9 +3,19 @@ using System.IO;
 
 namespace DoctorSupportCenter.Tests
 {
-    /// <summary>Copies of the sample doctorwn.mdb that build.sh makes in build/sample.</summary>
+    /// <summary>
+    /// Copies of the sample doctorwn.mdb that build.sh makes in build/sample, and the other folders the
+    /// tests make, all in one temp folder of this run that is removed when the tests end.
+    /// </summary>
     static class Sample
     {
+        private static readonly string Temp = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dsc-test-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        static Sample()
+        {
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(Temp, true);
+        }
+
         public static string Root
         {
             get
@@ -17,11 +27,15 @@ namespace DoctorSupportCenter.Tests
             }
         }
 
+        public static string NewEmptyFolder()
+        {
+            return Directory.CreateDirectory(Path.Combine(Temp, Guid.NewGuid().ToString("N"))).FullName;
+        }
+
         /// <summary>A new folder holding a copy of the sample database; returns the folder.</summary>
         public static string NewFolder()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "dsc-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            string folder = NewEmptyFolder();
             File.Copy(Path.Combine(Root, "build", "sample", "doctorwn.mdb"), Path.Combine(folder, "doctorwn.mdb"));
             return folder;
         }

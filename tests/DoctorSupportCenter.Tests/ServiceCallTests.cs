@@ -26,6 +26,7 @@ namespace DoctorSupportCenter.Tests
         public void Dispose()
         {
             m_Process.Kill();
+            m_Process.WaitForExit();
         }
     }
 

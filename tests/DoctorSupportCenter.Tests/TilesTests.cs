@@ -13,9 +13,7 @@ namespace DoctorSupportCenter.Tests
         /// <summary>Starts a copy of /bin/sleep under the given process name.</summary>
         private static Process StartNamed(string name)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "dsc-proc-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string exe = Path.Combine(dir, name);
+            string exe = Path.Combine(Sample.NewEmptyFolder(), name);
             File.Copy("/bin/sleep", exe);
             Process.Start("chmod", "+x " + exe).WaitForExit();
             return Process.Start(new ProcessStartInfo(exe, "60") { UseShellExecute = false });
@@ -44,24 +42,26 @@ namespace DoctorSupportCenter.Tests
         {
             string msg = "";
             string exe = Path.Combine(Path.GetTempPath(), "AnyDesk.exe");
+            string[] before = AnyDeskPids();
             Assert.True(new clsExecuterEmbeddedExe("DoctorSupportCenter.Resources.resExecutefiles", "AnyDesk").Execute(ref msg), msg);
+            // Under Mono the started program's process name is mono's, so it is found by its command line
+            string started = AnyDeskPids().Except(before).Single();
             try
             {
                 Assert.Equal(File.ReadAllBytes(Path.Combine(Sample.Root, "build", "RemoteSupport", "RemoteSupport.exe")), File.ReadAllBytes(exe));
-                // Under Mono the started program's process name is mono's, so it is found by its command line
-                Assert.True(Run("pgrep", "-f AnyDesk.exe"));
             }
             finally
             {
-                Run("pkill", "-f AnyDesk.exe");
+                Process.GetProcessById(int.Parse(started)).Kill();
             }
         }
 
-        private static bool Run(string cmd, string args)
+        private static string[] AnyDeskPids()
         {
-            Process p = Process.Start(new ProcessStartInfo(cmd, args) { UseShellExecute = false, RedirectStandardOutput = true });
+            Process p = Process.Start(new ProcessStartInfo("pgrep", "-f AnyDesk.exe") { UseShellExecute = false, RedirectStandardOutput = true });
+            string[] pids = p.StandardOutput.ReadToEnd().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             p.WaitForExit();
-            return p.ExitCode == 0;
+            return pids;
         }
 
         [Fact]

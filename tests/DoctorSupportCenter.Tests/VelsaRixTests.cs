@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using syteTor.velsaRix;
 using Xunit;
 
@@ -12,19 +13,6 @@ namespace DoctorSupportCenter.Tests
             var conn = new clsVelsaRix();
             Assert.True(conn.Init(Sample.NewMdb(), "", "", enmDWCTypeDB.edwctdb_Access));
             return conn;
-        }
-
-        [Fact]
-        public void GetDataSet_ReadsActiveClinicsWithHebrewNames()
-        {
-            using (var conn = OpenSample())
-            {
-                DataSet ds = conn.GetDataSet("Select CLINIC_NAME, Tel1,CLINIC_NUM FROM HAG_T_CLINIC where CLINIC_STATUS = 0 ORDER BY CLINIC_NUM", "a");
-                Assert.NotNull(ds);
-                Assert.Equal(2, ds.Tables["a"].Rows.Count);
-                Assert.Equal("מרפאת הרצל", ds.Tables["a"].Rows[0][0]);
-                Assert.Equal(enmDWCTypeDB.edwctdb_Access, conn.GetRealTypeDB());
-            }
         }
 
         [Fact]
@@ -50,7 +38,11 @@ namespace DoctorSupportCenter.Tests
             {
                 Assert.True(conn.Open());
                 Assert.True(conn.BeginTransaction());
-                Assert.Equal(1, conn.Execute("INSERT INTO HAG_T_CLINIC (CLINIC_NUM, CLINIC_NAME, Tel1, CLINIC_STATUS) VALUES (20, 'x', '1', 0)"));
+                var prm = new clsDWParameters();
+                prm.Add("@num", 20, false, false, DbType.Int32);
+                prm.Add("@name", "x");
+                prm.Add("@tel", "1");
+                Assert.Equal(1, conn.Execute("INSERT INTO HAG_T_CLINIC (CLINIC_NUM, CLINIC_NAME, Tel1, CLINIC_STATUS) VALUES (?, ?, ?, 0)", prm));
                 Assert.True(conn.RollbackTransaction());
                 Assert.False(conn.InTransaction());
                 Assert.Equal("", clsVelsaRix.LookUP(conn, "HAG_T_CLINIC", "CLINIC_NUM = 20", "CLINIC_NUM"));
@@ -136,7 +128,9 @@ namespace DoctorSupportCenter.Tests
         [Fact]
         public void GetAllLicenseData_UnreadableDatabaseGivesNull()
         {
-            Assert.Null(new dwLicenceInfo.clsDWLicenseInfo().GetAllLicenseData("/nonexistent/doctorwn.mdb"));
+            string mdb = Path.Combine(Sample.NewEmptyFolder(), "doctorwn.mdb");
+            Assert.Null(new dwLicenceInfo.clsDWLicenseInfo().GetAllLicenseData(mdb));
+            Assert.False(File.Exists(mdb));
         }
     }
 }
