@@ -2,7 +2,8 @@
  * Compacts an Access database in place through a DAO engine created from a COM class ID. The
  * constructor stores the path and creates the engine. RepairAndCompactDB renames the database to a
  * timestamped temp name, compacts that copy back onto the original path and then deletes the temp
- * file. Failures come back as a false return with a reason in the ref message, not as exceptions.
+ * file. If compaction fails, the renamed database is moved back to its path. Failures come back as
+ * a false return with a reason in the ref message, not as exceptions.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -40,6 +41,7 @@ namespace DoctorSupportCenter
 
         public bool RepairAndCompactDB(ref string strMessage)
         {
+            string strTempDB = null;
             try
             {
 
@@ -52,7 +54,7 @@ namespace DoctorSupportCenter
 
                 // The temp name is the original path with a dot and a timestamp down to
                 // milliseconds appended, so it stays in the same folder as the database.
-                string strTempDB = string.Format("{0}.{1:yyyyMMddhhmmssfff}" , m_PathToDB, DateTime.Now);
+                strTempDB = string.Format("{0}.{1:yyyyMMddhhmmssfff}" , m_PathToDB, DateTime.Now);
 
                 if (!clsSystemFunctions.DeleteFile(strTempDB))
                 {
@@ -83,6 +85,10 @@ namespace DoctorSupportCenter
             {
                 strMessage = exp.Message;
                 syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+
+                // The database was already renamed: any partial output at its path gives way to it.
+                if (strTempDB != null && File.Exists(strTempDB))
+                    clsSystemFunctions.MoveFile(strTempDB, m_PathToDB);
             }
 
             return false;

@@ -271,14 +271,15 @@ namespace DoctorSupportCenter
 				string ErrMsg = "";
 				
 				// Run reports failure through ErrMsg, which is shown in a box. Any exception is
-				// caught and ignored.
+				// caught and logged.
 				if (!pvChat.Run(ref ErrMsg))
 				{
 					new frmMsgBox().ShowMsgBox (ErrMsg, new []{"אישור"});
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.Concretly, true, ex.Message);
 			}
 		}
 		

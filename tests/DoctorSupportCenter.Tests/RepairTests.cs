@@ -32,6 +32,18 @@ namespace DoctorSupportCenter.Tests
         }
 
         [Fact]
+        public void RepairAndCompactDB_CorruptDatabaseFailsAndStaysAtItsPath()
+        {
+            string folder = Sample.NewEmptyFolder();
+            string mdb = Path.Combine(folder, "doctorwn.mdb");
+            File.WriteAllText(mdb, "not a database");
+            string msg = "";
+            Assert.False(new clsAccessDBTools(mdb).RepairAndCompactDB(ref msg));
+            Assert.Equal(new[] { mdb }, Directory.GetFiles(folder));
+            Assert.Equal("not a database", File.ReadAllText(mdb));
+        }
+
+        [Fact]
         public void LinkedAccess_ReadsTheLinkedDatabase()
         {
             string front = Sample.NewMdb(), back = Sample.NewMdb();
