@@ -4,8 +4,11 @@
  * "Microsoft Access Driver (*.mdb)"; it is linked against Debian's SQLite ODBC driver, so every
  * ODBC call goes there, and it only rewrites Dbq=<path> into Database=<path> with '/' separators
  * and adds NoCreat=1, so that a missing .mdb fails to open as with Access instead of being created.
+ * Access also takes a name it does not know, such as @UserID, as a parameter bound by position;
+ * SQLPrepare and SQLExecDirect turn such names (outside quotes) into the driver's '?' markers.
  */
 #include <dlfcn.h>
+#include <stdlib.h>
 #include <string.h>
 #include <strings.h>
 #include <sql.h>
@@ -35,4 +38,50 @@ SQLRETURN SQL_API SQLDriverConnect(SQLHDBC hdbc, SQLHWND hwnd, SQLCHAR *in, SQLS
     }
     strcat(conn, ";NoCreat=1");
     return real(hdbc, hwnd, (SQLCHAR *)conn, SQL_NTS, out, outMax, outLen, completion);
+}
+
+#define IDENT(c) ((c) == '_' || ((c) >= '0' && (c) <= '9') || ((c) >= 'A' && (c) <= 'Z') || ((c) >= 'a' && (c) <= 'z'))
+
+/* A copy of the statement with each @name outside quotes turned into '?'; the caller frees it */
+static SQLCHAR *markers(const SQLCHAR *sql, SQLINTEGER len)
+{
+    size_t i, j = 0, n = (len == SQL_NTS) ? strlen((const char *)sql) : (size_t)len;
+    int quoted = 0;
+    SQLCHAR *out = malloc(n + 1);
+    for (i = 0; i < n; i++) {
+        if (sql[i] == '\'')
+            quoted = !quoted;
+        if (!quoted && sql[i] == '@' && i + 1 < n && IDENT(sql[i + 1])) {
+            out[j++] = '?';
+            while (i + 1 < n && IDENT(sql[i + 1]))
+                i++;
+        } else
+            out[j++] = sql[i];
+    }
+    out[j] = 0;
+    return out;
+}
+
+SQLRETURN SQL_API SQLPrepare(SQLHSTMT stmt, SQLCHAR *sql, SQLINTEGER len)
+{
+    static SQLRETURN (SQL_API *real)(SQLHSTMT, SQLCHAR *, SQLINTEGER);
+    SQLCHAR *text = markers(sql, len);
+    SQLRETURN rc;
+    if (!real)
+        real = dlsym(dlopen(SQLITE_ODBC_DRIVER, RTLD_NOW), "SQLPrepare");
+    rc = real(stmt, text, SQL_NTS);
+    free(text);
+    return rc;
+}
+
+SQLRETURN SQL_API SQLExecDirect(SQLHSTMT stmt, SQLCHAR *sql, SQLINTEGER len)
+{
+    static SQLRETURN (SQL_API *real)(SQLHSTMT, SQLCHAR *, SQLINTEGER);
+    SQLCHAR *text = markers(sql, len);
+    SQLRETURN rc;
+    if (!real)
+        real = dlsym(dlopen(SQLITE_ODBC_DRIVER, RTLD_NOW), "SQLExecDirect");
+    rc = real(stmt, text, SQL_NTS);
+    free(text);
+    return rc;
 }

@@ -51,6 +51,34 @@ namespace DoctorSupportCenter.Tests
         }
 
         [Fact]
+        public void CommitOnALostConnection_ReportsFailure()
+        {
+            using (var conn = OpenSample())
+            {
+                Assert.True(conn.Open());
+                Assert.True(conn.BeginTransaction());
+                Assert.Equal(1, conn.Execute("DELETE FROM HAG_T_CLINIC WHERE CLINIC_STATUS = 1"));
+                conn.GetDBConnection().Close();
+                Assert.False(conn.CommitTransaction());
+                Assert.False(conn.InTransaction());
+            }
+        }
+
+        [Fact]
+        public void SetUserParameter_InsertsThenUpdatesTheNamedValue()
+        {
+            using (var conn = OpenSample())
+            {
+                Assert.Equal(0, conn.Execute("CREATE TABLE UserParameters (UserID INTEGER, ParamName TEXT, ParamValue TEXT)"));
+                Assert.True(clsVelsaRix.SetUserParameter(conn, 7, "Printer", "HP"));
+                Assert.Equal("HP", clsVelsaRix.GetUserParameter(conn, 7, "Printer"));
+                Assert.True(clsVelsaRix.SetUserParameter(conn, 7, "Printer", "Canon"));
+                Assert.Equal("Canon", clsVelsaRix.GetUserParameter(conn, 7, "Printer"));
+                Assert.Equal(1, clsVelsaRix.ConvertToInt(conn.ExecuteScalar("SELECT COUNT(*) FROM UserParameters")));
+            }
+        }
+
+        [Fact]
         public void FailedQuery_ReturnsNullAndKeepsLastError()
         {
             using (var conn = OpenSample())
@@ -71,6 +99,8 @@ namespace DoctorSupportCenter.Tests
             enmDWCTypeDB outType = enmDWCTypeDB.edwctdb_none;
             Assert.True(clsConnHelpfulFuncs.TryToRecognizeConnectionData("Server=db1;Database=clinic;UID=doc;PWD=secret", "", "", enmDWCTypeDB.edwctdb_MSSQL, 30, ref outCs, ref outType));
             Assert.Equal(enmDWCTypeDB.edwctdb_MSSQL, outType);
+            Assert.Equal("Data Source=db1;DataBase=clinic;User Id=doc;Password=secret;CONNECTION TIMEOUT=30", outCs);
+            Assert.True(clsConnHelpfulFuncs.TryToRecognizeConnectionData("Server=db1;Database=clinic;UID=doc;PWD=secret;Integrated Security=False", "", "", enmDWCTypeDB.edwctdb_MSSQL, 30, ref outCs, ref outType));
             Assert.Equal("Data Source=db1;DataBase=clinic;User Id=doc;Password=secret;CONNECTION TIMEOUT=30", outCs);
         }
 

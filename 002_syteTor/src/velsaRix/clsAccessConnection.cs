@@ -182,6 +182,7 @@ namespace syteTor.velsaRix
             {
                 clsLogs.Log(
                     clsLogs.enmLogLevels.ell_Error, true, ex.Message);
+                throw;
             }
         }
     }

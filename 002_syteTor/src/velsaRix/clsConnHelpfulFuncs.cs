@@ -27,7 +27,7 @@ namespace syteTor.velsaRix
                     if (t.Length < 1)
                         continue;
 
-                    string[] strNameValue = t.Split('=');
+                    string[] strNameValue = t.Split(new[] { '=' }, 2);
                     if (strNameValue.Length < 2)
                         continue;
                     
@@ -60,7 +60,7 @@ namespace syteTor.velsaRix
                             strTimeOut = strNameValue[1];
                             break;
                         case "INTEGRATED SECURITY":
-                            isWinAuth = true;
+                            isWinAuth = !new[] { "FALSE", "NO" }.Contains(strNameValue[1].Trim().ToUpper());
                             break;
                     }
                 }
@@ -219,10 +219,17 @@ namespace syteTor.velsaRix
                 dao.DBEngine dbEngine = (dao.DBEngine)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00000100-0000-0010-8000-00AA006D2EA4")));
                 dao.Database db = dbEngine.OpenDatabase(PathToMDB, null, null, ";pwd=" + clsConnHelpfulFuncs.GetDWPassword());
 
-                //  (right click on the table, select "Linked Table Manager" and 'More info' button).
-                dao.TableDef td = db.TableDefs["HAG_T_CLINIC"];
-                string strCon = td.Connect;
-                db.Close();
+                string strCon;
+                try
+                {
+                    //  (right click on the table, select "Linked Table Manager" and 'More info' button).
+                    dao.TableDef td = db.TableDefs["HAG_T_CLINIC"];
+                    strCon = td.Connect;
+                }
+                finally
+                {
+                    db.Close();
+                }
 
                 int iFind = strCon.IndexOf("ODBC");
                 int iEnd = 0;

@@ -146,7 +146,7 @@ namespace syteTor.velsaRix
             catch (System.Exception ex)
             {
                 clsLogs.Log(
-                    clsLogs.enmLogLevels.ell_Error, true, "", ex.Message);
+                    clsLogs.enmLogLevels.ell_Error, true, ex.Message);
             }
         }
         /// <summary>
@@ -238,6 +238,7 @@ namespace syteTor.velsaRix
             {
                 clsLogs.Log(
                     clsLogs.enmLogLevels.ell_Error, true, ex.Message);
+                throw;
             }
         }
     }

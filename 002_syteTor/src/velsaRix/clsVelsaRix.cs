@@ -253,6 +253,8 @@ namespace syteTor.velsaRix
                 Open(ref wasOpen);
 
                 var Result = _GetDataReader(strQuery, lParams == null ? null : lParams.m_Params);
+                if (Result == null && !wasOpen)
+                    Close();
 
                 return Result;
             }
@@ -283,6 +285,8 @@ namespace syteTor.velsaRix
                 Open(ref wasOpen);
 
                 var Result = _GetDataReader(strQuery, lParams == null ? null : lParams.m_Params, commandType);
+                if (Result == null && !wasOpen)
+                    Close();
 
                 return Result;
             }
@@ -611,10 +615,13 @@ namespace syteTor.velsaRix
                     }
                     catch (Exception ex)
                     {
+                        m_LastError = ex.Message;
                         clsLogs.Log(
                             clsLogs.enmLogLevels.ell_Error
                             , true
                             , ex.Message);
+                        m_Transaction = null;
+                        return false;
                     }
                 }
 
@@ -970,9 +977,10 @@ namespace syteTor.velsaRix
                     if (CommandBeforeRun != null)
                         CommandBeforeRun(oQueryCommand);
 
-                    var datareader = oQueryCommand.ExecuteReader(System.Data.CommandBehavior.SchemaOnly);
-
-                    schema = datareader.GetSchemaTable();
+                    using (var datareader = oQueryCommand.ExecuteReader(System.Data.CommandBehavior.SchemaOnly))
+                    {
+                        schema = datareader.GetSchemaTable();
+                    }
 
                     // extract all output params
                     m_Conn.UpdateDWParams(oQueryCommand, lParams);
@@ -1255,13 +1263,14 @@ namespace syteTor.velsaRix
 
                 string updateQuery = "UPDATE UserParameters SET ParamValue = @ParamValue WHERE UserID = @UserID " +
                      " AND ParamName=@ParamName";
-                string insertQuery = "Insert into UserParameters (UserID,ParamValue,ParamName) " +
-                     "Values(@UserID,@ParamValue,@ParamName)";
+                string insertQuery = "Insert into UserParameters (ParamValue,UserID,ParamName) " +
+                     "Values(@ParamValue,@UserID,@ParamName)";
 
+                // Access binds by position: the order is the one both statements use
                 clsDWParameters oSQLParameters = new clsDWParameters();
+                oSQLParameters.Add("@ParamValue", strValue, false, false, DbType.String);
                 oSQLParameters.Add("@UserID", UserID, false, false, DbType.String);
                 oSQLParameters.Add("@ParamName", strParameter, false, false, DbType.String);
-                oSQLParameters.Add("@ParamValue", strValue, false, false, DbType.String);
 
                 int iResult = oConn.Execute(updateQuery, oSQLParameters, CommandType.Text);
                 if (iResult < 1)
