@@ -42,12 +42,13 @@ SQLRETURN SQL_API SQLDriverConnect(SQLHDBC hdbc, SQLHWND hwnd, SQLCHAR *in, SQLS
 
 #define IDENT(c) ((c) == '_' || ((c) >= '0' && (c) <= '9') || ((c) >= 'A' && (c) <= 'Z') || ((c) >= 'a' && (c) <= 'z'))
 
-/* A copy of the statement with each @name outside quotes turned into '?'; the caller frees it */
-static SQLCHAR *markers(const SQLCHAR *sql, SQLINTEGER len)
+/* Calls the driver's function of that name with each @name outside quotes turned into '?' */
+static SQLRETURN with_markers(const char *name, void **real, SQLHSTMT stmt, SQLCHAR *sql, SQLINTEGER len)
 {
     size_t i, j = 0, n = (len == SQL_NTS) ? strlen((const char *)sql) : (size_t)len;
     int quoted = 0;
     SQLCHAR *out = malloc(n + 1);
+    SQLRETURN rc;
     for (i = 0; i < n; i++) {
         if (sql[i] == '\'')
             quoted = !quoted;
@@ -59,29 +60,21 @@ static SQLCHAR *markers(const SQLCHAR *sql, SQLINTEGER len)
             out[j++] = sql[i];
     }
     out[j] = 0;
-    return out;
+    if (!*real)
+        *real = dlsym(dlopen(SQLITE_ODBC_DRIVER, RTLD_NOW), name);
+    rc = ((SQLRETURN (SQL_API *)(SQLHSTMT, SQLCHAR *, SQLINTEGER))*real)(stmt, out, SQL_NTS);
+    free(out);
+    return rc;
 }
 
 SQLRETURN SQL_API SQLPrepare(SQLHSTMT stmt, SQLCHAR *sql, SQLINTEGER len)
 {
-    static SQLRETURN (SQL_API *real)(SQLHSTMT, SQLCHAR *, SQLINTEGER);
-    SQLCHAR *text = markers(sql, len);
-    SQLRETURN rc;
-    if (!real)
-        real = dlsym(dlopen(SQLITE_ODBC_DRIVER, RTLD_NOW), "SQLPrepare");
-    rc = real(stmt, text, SQL_NTS);
-    free(text);
-    return rc;
+    static void *real;
+    return with_markers("SQLPrepare", &real, stmt, sql, len);
 }
 
 SQLRETURN SQL_API SQLExecDirect(SQLHSTMT stmt, SQLCHAR *sql, SQLINTEGER len)
 {
-    static SQLRETURN (SQL_API *real)(SQLHSTMT, SQLCHAR *, SQLINTEGER);
-    SQLCHAR *text = markers(sql, len);
-    SQLRETURN rc;
-    if (!real)
-        real = dlsym(dlopen(SQLITE_ODBC_DRIVER, RTLD_NOW), "SQLExecDirect");
-    rc = real(stmt, text, SQL_NTS);
-    free(text);
-    return rc;
+    static void *real;
+    return with_markers("SQLExecDirect", &real, stmt, sql, len);
 }
