@@ -35,7 +35,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
         }
 
@@ -84,7 +84,7 @@ namespace DoctorSupportCenter
             catch (Exception exp)
             {
                 strMessage = exp.Message;
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
 
                 // The database was already renamed: any partial output at its path gives way to it.
                 if (strTempDB != null && File.Exists(strTempDB))

@@ -61,7 +61,7 @@ namespace DoctorSupportCenter
             catch (Exception exp)
             {
                 strMessage = exp.Message;
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return false;
@@ -81,7 +81,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return false;

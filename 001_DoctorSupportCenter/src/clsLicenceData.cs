@@ -42,7 +42,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
         }
@@ -60,7 +60,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return strRes;

@@ -38,7 +38,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
             return false;
         }
@@ -60,14 +60,14 @@ namespace DoctorSupportCenter
                     }
                     catch (Exception exp)
                     {
-                        syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                        syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
                     }
                 }
 
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
         }
 
@@ -85,7 +85,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return false;
@@ -112,7 +112,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return null;

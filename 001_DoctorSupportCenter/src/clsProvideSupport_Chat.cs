@@ -40,7 +40,7 @@ namespace DoctorSupportCenter
             catch
                 (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
             return false;
         }
@@ -76,7 +76,7 @@ namespace DoctorSupportCenter
             catch
                 (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return false;

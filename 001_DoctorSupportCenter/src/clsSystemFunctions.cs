@@ -32,7 +32,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return false;
@@ -49,7 +49,7 @@ namespace DoctorSupportCenter
             {
                 if (!File.Exists(source))
                 {
-                    syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, "File {0} not found ", source);
+                    syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, "File {0} not found ", source);
                     return false;
                 }
 
@@ -68,7 +68,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return false;
@@ -113,7 +113,7 @@ namespace DoctorSupportCenter
             }
             catch (Exception exp)
             {
-                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_error, true, exp.Message);
+                syteTor.clsLogs.Log(syteTor.clsLogs.enmLogLevels.ell_Error, true, exp.Message);
             }
 
             return null;

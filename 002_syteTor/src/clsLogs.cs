@@ -12,7 +12,6 @@ namespace syteTor
         {
             Concretly,
             ell_Error,
-            ell_error = ell_Error,
             ell_WarningLevel1
         }
 
