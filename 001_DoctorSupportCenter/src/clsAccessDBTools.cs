@@ -74,7 +74,7 @@ namespace DoctorSupportCenter
 
 
 
-                ((dao._DBEngine)m_DAODBEngine).CompactDatabase(strTempDB, m_PathToDB, null, null, ";pwd=DB_PASSWORD_PLACEHOLDER");
+                m_DAODBEngine.CompactDatabase(strTempDB, m_PathToDB, null, null, ";pwd=DB_PASSWORD_PLACEHOLDER");
                 // CompactDatabase has written a new file at the original path, so the renamed
                 // source is removed here and its delete result is not checked.
                 clsSystemFunctions.DeleteFile(strTempDB);

@@ -45,7 +45,7 @@ namespace syteTor.velsaRix
         /// <returns> Returns reference to connection container or null if something wrong</returns>
         public DbConnection GetConnection()
         {
-            return (DbConnection)m_Connection;
+            return m_Connection;
         }
         /// <summary>
         /// Generate new empty dataadapter (for MS SQL) -> SqlDataAdapter

@@ -31,7 +31,6 @@ namespace syteTor.velsaRix.Deferred
                 {
                     dwParams = arguments[2] as clsDWParameters;
                 }
-                LastCommand = LastCommand;
 
                 result = conn.GetDataSet(strQuery, "a", dwParams);
             }
