@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Data;
 using System.Data.Common;
 
@@ -318,10 +317,7 @@ namespace syteTor.velsaRix
             {
                 Open(ref wasOpen);
 
-                var WatchPerfomance = new Stopwatch();
-                WatchPerfomance.Start();
                 Result = _GetDataSet(strQuery, strTableName, lParams == null ? null : lParams.m_Params);
-                WatchPerfomance.Stop();
 
                 if (!wasOpen)
                     Close();
@@ -356,10 +352,7 @@ namespace syteTor.velsaRix
             {
                 Open(ref wasOpen);
 
-                var WatchPerfomance = new Stopwatch();
-                WatchPerfomance.Start();
                 Result = _GetDataSet(strQuery, strTableName, commandType, lParams == null ? null : lParams.m_Params);
-                WatchPerfomance.Stop();
 
                 if (!wasOpen)
                     Close();
