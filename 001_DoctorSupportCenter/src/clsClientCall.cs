@@ -35,17 +35,17 @@ namespace DoctorSupportCenter
         /// </summary>
         private void ParseDescription()
         {
-            string[] delimiters = Desc.Split(',');
+            string[] fields = Desc.Split(',');
 
-            ContactName = delimiters[0];
+            ContactName = fields[0];
 
-            ClinicName = delimiters[1];
+            ClinicName = fields[1];
 
-            List<string> ta = delimiters.ToList();
+            List<string> descFields = fields.ToList();
 
-            ta.RemoveRange(0, 3);
+            descFields.RemoveRange(0, 3);
 
-            Desc = string.Join(",", ta.ToArray());
+            Desc = string.Join(",", descFields.ToArray());
         }
 
 
