@@ -23,7 +23,6 @@ namespace dao {
 
     [ComImport()]
     [Guid("00000021-0000-0010-8000-00AA006D2EA4")]
-    [CoClass(typeof(object))]
     [TypeIdentifierAttribute()]
     public interface DBEngine : _DBEngine {
     }
