@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Odbc;
 using System.Data.SqlClient;
-using System.Runtime.InteropServices;
 
 namespace dwLicenceInfo
 {
@@ -80,7 +79,7 @@ namespace dwLicenceInfo
         /// Subclasses override this to release resources; disposing is true when it is called from
         /// Dispose().
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
         }
 
