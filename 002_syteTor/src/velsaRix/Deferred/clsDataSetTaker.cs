@@ -1,13 +1,11 @@
 using System;
 using System.Data;
-using System.Data.Common;
 
 namespace syteTor.velsaRix.Deferred
 {
     public class clsDataSetTaker : IDRRunner
     {
         DataSet result { get; set; }
-        DbCommand LastCommand { get; set; }
         clsVelsaRix conn = new clsVelsaRix();
         public clsDataSetTaker(clsVelsaRix conn)
         {
